@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class Message_Ready : MonoBehaviour {
+
+	public GameObject 	message_Go;
+	
+	IEnumerator Start ()
+	{
+	    yield return new WaitForSeconds(4);
+		GameObject go = (GameObject)Instantiate(message_Go);
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerShadow : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		int x = 0;
+		transform.eulerAngles = new Vector3(x, transform.eulerAngles.y, transform.eulerAngles.z);
+		
+		int y = 0;
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, y, transform.eulerAngles.z);
+		
+		int z = 0;
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, z);
+	}
+}
