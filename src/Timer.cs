@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Timer : MonoBehaviour
+{
+    //Static Variables
+    public static float time;
+}
