@@ -144,6 +144,7 @@ public class Player : MonoBehaviour
         Instantiate(message_Score_G);
         audio.PlayOneShot(yeah);
         Controller.score += 1000 * Controller.times;
+        Controller.criminals -= 1;
     }
 
     // Update is called once per frame
