@@ -10,10 +10,9 @@ public class Brake_Light : MonoBehaviour
 
 	void Update()
 	{
-		bool t = true;
 		if (Player.braking == false)
 			renderer.enabled= false;
-		if(Player.braking == t)
+		if(Player.braking == true)
 			renderer.enabled= true;
 	}
 }

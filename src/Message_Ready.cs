@@ -9,7 +9,7 @@ public class Message_Ready : MonoBehaviour {
 	IEnumerator Start ()
 	{
 	    yield return new WaitForSeconds(4);
-		GameObject go = (GameObject)Instantiate(message_Go);
+		Instantiate(message_Go);
 		Destroy(gameObject);
 	}
 }

@@ -150,27 +150,22 @@ public class Player : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        bool t = true;
-
-
-        if (Controller.crashed == false && Controller.canPlay == t && Controller.lanes == 4)
+        if (Controller.crashed == false && Controller.canPlay == true && Controller.lanes == 4)
         {
             //Right Side
             if (transform.position.x >= 1.88f)
             {
-                float x = 1.86f;
-                transform.position = new Vector3 (x, transform.position.y, transform.position.z);
+                transform.position = new Vector3 (1.86f, transform.position.y, transform.position.z);
             }
 
             // Left Side
             if (transform.position.x <= -3.32f)
             {
-                float x = -3.30f;
-                transform.position = new Vector3 (x, transform.position.y, transform.position.z);
+                transform.position = new Vector3 (-3.30f, transform.position.y, transform.position.z);
             }
         }
 
-        if( Controller.crashed == false && Controller.canPlay == t)
+        if( Controller.crashed == false && Controller.canPlay == true)
         {
             //Player Movement
             transform.position = new Vector3 (transform.position.x + Input.acceleration.x * Time.deltaTime * 15, transform.position.y, transform.position.z);
@@ -180,7 +175,7 @@ public class Player : MonoBehaviour
             transform.rotation = Quaternion.Euler(new Vector3(0, -zRot/4, 0));
         }
         //FOV
-        if (accelerating == t && Controller.crashed == false )
+        if (accelerating == true && Controller.crashed == false )
         {
             if (cameraObject.fieldOfView >= 70)
             {
@@ -199,7 +194,7 @@ public class Player : MonoBehaviour
                     cameraObject.fieldOfView = cameraObject.fieldOfView - 10 * Time.deltaTime;
             }
         }
-        if (Controller.crashed == t)
+        if (Controller.crashed == true)
         {
             if (cameraObject.fieldOfView <= 30)
             {
@@ -216,7 +211,7 @@ public class Player : MonoBehaviour
             //pitch
             ((AudioSource)GetComponent(typeof(AudioSource))).pitch = accelerateSpeed/40;
             //Accelerateing
-            if (accelerating == t && (braking != true) && (Controller.speed <= maxSpeed))
+            if (accelerating == true && (braking != true) && (Controller.speed <= maxSpeed))
             {
                 accelerateSpeed = accelerateSpeed + 30 * Time.deltaTime;
             }
@@ -227,7 +222,7 @@ public class Player : MonoBehaviour
             }
         }
         //Brake
-        if (braking == t || (Controller.timesUp == t))
+        if (braking == true || (Controller.timesUp == true))
         {
             if(accelerateSpeed > 2)
                 accelerateSpeed = accelerateSpeed - 60 * Time.deltaTime;
@@ -238,7 +233,7 @@ public class Player : MonoBehaviour
         }
 
         //Audio Stop
-        if (Controller.crashed == t)
+        if (Controller.crashed == true)
             audio.Stop ();
     }
 }

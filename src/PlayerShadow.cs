@@ -12,13 +12,10 @@ public class PlayerShadow : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		int x = 0;
-		transform.eulerAngles = new Vector3(x, transform.eulerAngles.y, transform.eulerAngles.z);
+		transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z);
 		
-		int y = 0;
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, y, transform.eulerAngles.z);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, 0, transform.eulerAngles.z);
 		
-		int z = 0;
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, z);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 0);
 	}
 }

@@ -31,21 +31,16 @@ public class Player_Object : MonoBehaviour
     IEnumerator Crash ()
     {
         //Crash
-        bool t = true;
-        if (Controller.canPlay == t && Controller.crashed == false && Controller.timesUp == false && Controller.complete == false)
+        if (Controller.canPlay == true && Controller.crashed == false && Controller.timesUp == false && Controller.complete == false)
         {
             player.audio.Stop ();
             audio.PlayOneShot (crashSound);
             GameObject crashFX;
             crashFX = (GameObject)Instantiate (crashEffect);
             crashFX.transform.position = transform.parent.position;
-            float x;
-            float y = x = transform.parent.position.z + 1;
-            Vector3 d;
-            Vector3 z = d = crashFX.transform.position;
-            float w;
-            z.z = w = y;
-            crashFX.transform.position = d = z;
+            Vector3 position = crashFX.transform.position;
+            position.z = transform.parent.position.z + 1;
+            crashFX.transform.position = position;
 
             animation.Play (playerFall.name);
             Controller.crashed = true;
@@ -59,22 +54,18 @@ public class Player_Object : MonoBehaviour
     //Right Left Handling
     void Update ()
     {
-        bool t = true;
-        if (Player.accelerating == t)
+        if (Player.accelerating == true)
         {
-			int acc = -1;
-			body.transform.eulerAngles = new Vector3(acc, body.transform.eulerAngles.y, body.transform.eulerAngles.z);
+			body.transform.eulerAngles = new Vector3(-1, body.transform.eulerAngles.y, body.transform.eulerAngles.z);
         }
-        if (Player.braking == t)
+        if (Player.braking == true)
         {
-			int acc = 1;
-			body.transform.eulerAngles = new Vector3(acc, body.transform.eulerAngles.y, body.transform.eulerAngles.z);
+			body.transform.eulerAngles = new Vector3(1, body.transform.eulerAngles.y, body.transform.eulerAngles.z);
         }
         
         if(Player.accelerating == false && Player.braking == false)
         {
-			int acc = 0;
-			body.transform.eulerAngles = new Vector3(acc, body.transform.eulerAngles.y, body.transform.eulerAngles.z);
+			body.transform.eulerAngles = new Vector3(0, body.transform.eulerAngles.y, body.transform.eulerAngles.z);
         }
     }
 }
