@@ -209,7 +209,7 @@ public class Player : MonoBehaviour
             Controller.speed = accelerateSpeed;
             transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + accelerateSpeed * Time.deltaTime);
             //pitch
-            ((AudioSource)GetComponent(typeof(AudioSource))).pitch = accelerateSpeed/40;
+            audio.pitch = accelerateSpeed/40;
             //Accelerateing
             if (accelerating == true && (braking != true) && (Controller.speed <= maxSpeed))
             {
@@ -226,9 +226,9 @@ public class Player : MonoBehaviour
         {
             if(accelerateSpeed > 2)
                 accelerateSpeed = accelerateSpeed - 60 * Time.deltaTime;
-            if (((AudioSource)GetComponent(typeof(AudioSource))).pitch >= 1)
+            if (audio.pitch >= 1)
             {
-                ((AudioSource)GetComponent(typeof(AudioSource))).pitch = ((AudioSource)GetComponent(typeof(AudioSource))).pitch - 0.6f * Time.deltaTime;
+                audio.pitch = audio.pitch - 0.6f * Time.deltaTime;
             }
         }
 

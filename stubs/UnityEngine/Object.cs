@@ -104,7 +104,6 @@ namespace UnityEngine
         public AudioSource audio => GetComponent<AudioSource>();
         public Animation animation => GetComponent<Animation>();
 
-        public Component GetComponent(Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
     }
