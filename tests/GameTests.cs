@@ -7,8 +7,8 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test loads the example's own scenes and drives them through the stand-in's frame loop, as the
-// example does; the numbers are those of the jobs in JOBS.md.
-public class JobTests
+// example does.
+public class GameTests
 {
     // The static state of the scripts and the engine as the program starts, put back before each test.
     static readonly (FieldInfo field, object value)[] start = new[] { typeof(Controller).Assembly, typeof(GameObject).Assembly }
@@ -16,7 +16,7 @@ public class JobTests
         .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
         .Where(field => !field.IsInitOnly && !field.IsLiteral).Select(field => (field, field.GetValue(null))).ToArray();
 
-    public JobTests()
+    public GameTests()
     {
         foreach (var (field, value) in start)
             field.SetValue(null, value);
@@ -29,7 +29,7 @@ public class JobTests
     static int Count(string name) => Engine.objects.Count(o => o.name == name);
 
     [Fact]
-    public void Job01_LoadingShowsAdsThenLoadsTheMainMenuAfterFourSeconds()
+    public void LoadingShowsAdsThenLoadsTheMainMenuAfterFourSeconds()
     {
         AudioListener.volume = 0;
         Host.Load("Loading");
@@ -42,7 +42,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_ThePickedBikeReplacesThePreviewUnderTheHolder()
+    public void ThePickedBikeReplacesThePreviewUnderTheHolder()
     {
         Host.Load("MainMenu");
         Host.Do("bike 2");
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_TheChosenBikeIsSpawnedUnderTheEmitterWithItsTopSpeed()
+    public void TheChosenBikeIsSpawnedUnderTheEmitterWithItsTopSpeed()
     {
         Controller.Player = 8;
         Host.Load("Level");
@@ -72,7 +72,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_TheIntroSlidesInShowsTheLevelStartsPlayAndGoes()
+    public void TheIntroSlidesInShowsTheLevelStartsPlayAndGoes()
     {
         Host.Load("Level");
         Host.Wait(Host.Step);
@@ -91,7 +91,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_ReadyMakesWayForGoWhichStartsPlayAndReleasesTheBrake()
+    public void ReadyMakesWayForGoWhichStartsPlayAndReleasesTheBrake()
     {
         Host.Load("Level");
         Object.Destroy(Find("LevelShow_Info"));
@@ -110,7 +110,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_ReadyAloneStartsPlayAfterTwoSecondsAndGoesAfterFour()
+    public void ReadyAloneStartsPlayAfterTwoSecondsAndGoesAfterFour()
     {
         Host.Load("Level");
         Object.Destroy(Find("LevelShow_Info"));
@@ -126,7 +126,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_ThePedalsSetSpeedPitchFieldOfViewLeanAndBrakeLight()
+    public void ThePedalsSetSpeedPitchFieldOfViewLeanAndBrakeLight()
     {
         Host.Load("Level");
         Host.Wait(0.1f);
@@ -157,7 +157,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_TimesUpBrakesTheBike()
+    public void TimesUpBrakesTheBike()
     {
         Host.Load("Level");
         Host.Wait(0.1f);
@@ -167,7 +167,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_TiltSteersWithinTheLanesWhileShadowAndLockedPartsStayLevel()
+    public void TiltSteersWithinTheLanesWhileShadowAndLockedPartsStayLevel()
     {
         Host.Load("Level");
         Host.Wait(3.1f);
@@ -187,7 +187,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_OnlyAFourLaneRoadHoldsTheBike()
+    public void OnlyAFourLaneRoadHoldsTheBike()
     {
         Host.Load("Level");
         Controller.lanes = 2;
@@ -198,7 +198,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_PickupsScoreTimesTheMultiplierWithSoundsMessagesAndStars()
+    public void PickupsScoreTimesTheMultiplierWithSoundsMessagesAndStars()
     {
         Host.Load("Level");
         Host.Wait(0.1f);
@@ -220,7 +220,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_TheHudShowsTheScoresAndDistancesScaledFromFullHd()
+    public void TheHudShowsTheScoresAndDistancesScaledFromFullHd()
     {
         Host.Load("Level");
         Controller.score = 1234;
@@ -238,7 +238,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_PortraitLayoutUnlessTheScreenIs800Wide()
+    public void PortraitLayoutUnlessTheScreenIs800Wide()
     {
         Host.Load("Level");
         Host.Do("portrait");
@@ -250,7 +250,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_DistanceOnlyInPlayHighSpeedOnlyAbove20AndNeitherOnceCrashed()
+    public void DistanceOnlyInPlayHighSpeedOnlyAbove20AndNeitherOnceCrashed()
     {
         Host.Load("Level");
         Host.Wait(1);
@@ -266,7 +266,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_ACrashStopsTheBikeAndShowsTheScoreTable()
+    public void ACrashStopsTheBikeAndShowsTheScoreTable()
     {
         Host.Load("Level");
         Host.Wait(3.1f);
@@ -292,7 +292,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_CrashIsIgnoredBeforePlayWhenTimesUpAfterCompleteAndASecondTime()
+    public void CrashIsIgnoredBeforePlayWhenTimesUpAfterCompleteAndASecondTime()
     {
         Host.Load("Level");
         Host.Wait(0.1f);
@@ -313,7 +313,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_CatchingEveryCriminalCompletesTheMission()
+    public void CatchingEveryCriminalCompletesTheMission()
     {
         Host.Load("Level");
         Host.Wait(3.1f);
@@ -342,7 +342,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_AfterACrashTheMissionShowsNoMessageNorScoreTable()
+    public void AfterACrashTheMissionShowsNoMessageNorScoreTable()
     {
         Host.Load("Level");
         Host.Wait(3.1f);
@@ -357,7 +357,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_ASkidMarkIsLeftAtTheEmitterAndMovesBack()
+    public void ASkidMarkIsLeftAtTheEmitterAndMovesBack()
     {
         Host.Load("Level");
         Host.Wait(0.1f);
